@@ -85,7 +85,7 @@ class ImgMgr
         {
             // Each call loads a fresh Image from disk. Image.FromFile keeps the file open until
             // that image is disposed.
-            _tmpImg = Image.FromFile(ProgramMgr.AppPath + _tmpRelativePath);
+            _tmpImg = Image.FromFile(ProgramMgr.AppPath + _tmpRelativePath.Replace('\\', Path.DirectorySeparatorChar));
         }
         else
         {

@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Newtonsoft.Json;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A fresh copy of the built app folder and of stubs/server, the server served by Python's
+/// http.server on 127.0.0.1, and ISP0.DAT in both pointed at it. Programs run from the copy under
+/// Mono with MONO_IOMAP=all; windows are found and used with xdotool (xvfb-run gives DISPLAY).
+/// </summary>
+class AppFolder : IDisposable
+{
+    public static readonly string Repo = FindRepo();
+    public readonly string Root, App, Server;
+    public readonly int Port;
+    private readonly List<Process> m_Processes = new List<Process>();
+
+    public AppFolder(bool iServe = true)
+    {
+        Root = Path.Combine(Path.GetTempPath(), "updater-" + Guid.NewGuid().ToString("N"));
+        App = Path.Combine(Root, "app");
+        Server = Path.Combine(Root, "server");
+        CopyFolder(Path.Combine(Repo, "bin", "app"), App);
+        CopyFolder(Path.Combine(Repo, "stubs", "server"), Server);
+        TcpListener l_Free = new TcpListener(IPAddress.Loopback, 0);
+        l_Free.Start();
+        Port = ((IPEndPoint)l_Free.LocalEndpoint).Port;
+        l_Free.Stop();
+        WriteIsp("http://127.0.0.1:" + Port + "/", "http://localhost:" + Port + "/");
+        if (iServe)
+        {
+            Start("timeout", "600 python3 -m http.server " + Port + " --bind 127.0.0.1 --directory " + Server);
+            WaitFor(() => { try { using (new TcpClient("127.0.0.1", Port)) return true; } catch (SocketException) { return false; } });
+        }
+    }
+
+    public void WriteIsp(string iFirstUrl, string iSecondUrl)
+    {
+        string l_Isp = "LocalServer " + iFirstUrl + " " + Port + " 1 0\nLocalHost " + iSecondUrl + " " + Port + " 2 0\nend\n";
+        File.WriteAllText(Path.Combine(App, "ISP0.DAT"), l_Isp);
+        File.WriteAllText(Path.Combine(Server, "ISP0.DAT"), l_Isp);
+    }
+
+    /// <summary>Runs a program of the app folder under Mono, with the app folder as working folder.</summary>
+    public Process Run(string iExe, string iArgs = "")
+    {
+        return Start("mono", iExe + " " + iArgs);
+    }
+
+    public Process Start(string iFile, string iArgs)
+    {
+        ProcessStartInfo l_Info = new ProcessStartInfo(iFile, iArgs) { WorkingDirectory = App, UseShellExecute = false };
+        l_Info.EnvironmentVariables["MONO_IOMAP"] = "all";
+        Process l_Process = Process.Start(l_Info);
+        m_Processes.Add(l_Process);
+        return l_Process;
+    }
+
+    /// <summary>A file of the app folder or of the server, by its name in the update lists.</summary>
+    public static string FileOf(string iFolder, string iName)
+    {
+        return Path.Combine(iFolder, iName.TrimStart('\\').Replace('\\', Path.DirectorySeparatorChar));
+    }
+
+    public static List<UpdateFileInfo> ReadList(string iPath)
+    {
+        return File.Exists(iPath) ? (JsonConvert.DeserializeObject<List<UpdateFileInfo>>(File.ReadAllText(iPath)) ?? new List<UpdateFileInfo>()) : new List<UpdateFileInfo>();
+    }
+
+    public static void WaitFor(Func<bool> iCondition, int iSeconds = 60)
+    {
+        DateTime l_End = DateTime.Now.AddSeconds(iSeconds);
+        while (!iCondition())
+        {
+            Assert.True(DateTime.Now < l_End, "timed out");
+            Thread.Sleep(200);
+        }
+    }
+
+    public static string Xdotool(string iArgs)
+    {
+        ProcessStartInfo l_Info = new ProcessStartInfo("xdotool", iArgs) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+        using (Process l_Process = Process.Start(l_Info))
+        {
+            string l_Out = l_Process.StandardOutput.ReadToEnd();
+            l_Process.WaitForExit();
+            return l_Out.Trim();
+        }
+    }
+
+    /// <summary>Waits for a window of this title (a regular expression) and gives its id.</summary>
+    public static string WaitWindow(string iTitle, int iSeconds = 60)
+    {
+        string l_Id = "";
+        WaitFor(() => (l_Id = Xdotool("search --onlyvisible --name \"" + iTitle + "\"")) != "", iSeconds);
+        return l_Id.Split('\n')[0];
+    }
+
+    /// <summary>Presses Return in a message box of the programs and waits until it is gone.</summary>
+    public static void CloseBox(string iBox)
+    {
+        Xdotool("windowfocus --sync " + iBox + " key Return");
+        WaitFor(() => !Xdotool("search --onlyvisible --name .").Contains(iBox));
+    }
+
+    public void Dispose()
+    {
+        // TERM, not Kill: timeout passes it on to the server it started.
+        foreach (Process l_Process in m_Processes)
+        {
+            if (!l_Process.HasExited)
+                Process.Start("kill", "-TERM " + l_Process.Id).WaitForExit();
+            l_Process.WaitForExit(10000);
+        }
+        Directory.Delete(Root, true);
+    }
+
+    private static void CopyFolder(string iFrom, string iTo)
+    {
+        foreach (string l_Dir in Directory.GetDirectories(iFrom, "*", SearchOption.AllDirectories))
+            Directory.CreateDirectory(l_Dir.Replace(iFrom, iTo));
+        Directory.CreateDirectory(iTo);
+        foreach (string l_File in Directory.GetFiles(iFrom, "*", SearchOption.AllDirectories))
+            File.Copy(l_File, l_File.Replace(iFrom, iTo));
+    }
+
+    private static string FindRepo()
+    {
+        string l_Dir = AppDomain.CurrentDomain.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(l_Dir, "stubs")))
+            l_Dir = Path.GetDirectoryName(l_Dir.TrimEnd(Path.DirectorySeparatorChar));
+        return l_Dir;
+    }
+}
