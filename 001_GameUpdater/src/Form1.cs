@@ -426,7 +426,7 @@ namespace GameUpdater
         /// </summary>
         public bool CheckIsGameRunning()
         {
-            if (ProgramMgr.IsApplicationAlreadyRunning(System.IO.Path.GetFileNameWithoutExtension(DataMgr.GetGameFilePath()), true))
+            if (ProgramMgr.IsApplicationAlreadyRunning(System.IO.Path.GetFileNameWithoutExtension(DataMgr.GetGameFilePath().TrimStart('\\')), true))
             {
                 MessageMgr.ShowMessage(ErrorCode.GAME_ALREADY_RUNNING);
                 ProgramMgr.Close();

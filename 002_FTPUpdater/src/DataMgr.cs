@@ -302,6 +302,10 @@ class DataMgr
                 case LoadFileErrorCode.OK:
                     {
                         this.WriteDownloadFileInfoToUpdate2DAT(1);
+                        if (System.IO.Path.GetExtension(s_List_Update[i].m_Name) == ".gz")
+                        {
+                            DataMgr.DecompressFile(new FileInfo(ProgramMgr.AppPath + s_List_Update[i].m_Name.TrimStart(new char[] { '\\' })), ref m_State, iWorker, ref iProgressBarImg);
+                        }
                         break;
                     }
                 case LoadFileErrorCode.NO_FILE:
@@ -595,9 +599,11 @@ class DataMgr
             return LoadFileErrorCode.NO_VAILD_CONTENT;
         }
 
+        // The list names use '\\'; as a local path it takes this system's separator.
+        string m_LocalPath = Path.TrimStart(new char[] { '\\' }).Replace('\\', System.IO.Path.DirectorySeparatorChar);
         if (Path != "")
         {
-            string m_PathName = System.IO.Path.GetDirectoryName(Path);
+            string m_PathName = System.IO.Path.GetDirectoryName(m_LocalPath);
             m_PathName = m_PathName.TrimStart(new char[] { '\\' });
             if (m_PathName != "")
             {
@@ -609,7 +615,7 @@ class DataMgr
         }
 
         string m_SavePath = ProgramMgr.AppPath + Path.TrimStart(new char[] { '\\' });
-        string m_Temp_Path = System.IO.Path.GetDirectoryName(Path) + "\\Temp" + System.IO.Path.GetFileName(Path);
+        string m_Temp_Path = System.IO.Path.GetDirectoryName(m_LocalPath) + "\\Temp" + System.IO.Path.GetFileName(m_LocalPath);
         m_Temp_Path = System.IO.Path.Combine(ProgramMgr.AppPath, m_Temp_Path.TrimStart(new char[] { '\\' }));
 
         try
@@ -622,7 +628,8 @@ class DataMgr
 
             if (iContinueDataInfo != null)
             {
-                if (File.Exists(m_SavePath))
+                // Only the file that the continue data names is continued.
+                if (File.Exists(m_SavePath) && iContinueDataInfo.m_Name == Path)
                 {
                     using (FileStream source = System.IO.File.Open(m_SavePath, System.IO.FileMode.Open))
                     {

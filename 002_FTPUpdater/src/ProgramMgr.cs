@@ -48,6 +48,12 @@ static class ProgramMgr
     public static bool IsApplicationAlreadyRunning(string iAppName, bool iCheckAfterRun = false)
     {
         Process[] processes = Process.GetProcessesByName(iAppName);
+        // Mono names the process of another managed exe after the runtime (mono-sgen); its modules
+        // hold the exe.
+        if (Type.GetType("Mono.Runtime") != null)
+        {
+            processes = Array.FindAll(Process.GetProcesses(), p => HasModule(p, iAppName + ".exe"));
+        }
         if (!iCheckAfterRun)
         {
             if (processes.Length > 1)
@@ -61,6 +67,23 @@ static class ProgramMgr
             {
                 return true;
             }
+        }
+        return false;
+    }
+
+    private static bool HasModule(Process iProcess, string iModuleName)
+    {
+        try
+        {
+            foreach (ProcessModule module in iProcess.Modules)
+            {
+                if (String.Equals(module.ModuleName, iModuleName, StringComparison.OrdinalIgnoreCase))
+                    return true;
+            }
+        }
+        catch (Exception)
+        {
+            // A process that ended or that may not be read runs no exe of ours.
         }
         return false;
     }

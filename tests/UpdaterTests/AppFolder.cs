@@ -18,6 +18,8 @@ using Xunit;
 class AppFolder : IDisposable
 {
     public static readonly string Repo = FindRepo();
+    /// <summary>The error boxes' caption, FTP發生錯誤: xdotool here finds no title by its non-ASCII part.</summary>
+    public const string ErrorCaption = "^FTP";
     public readonly string Root, App, Server;
     public readonly int Port;
     private readonly List<Process> m_Processes = new List<Process>();
@@ -51,7 +53,7 @@ class AppFolder : IDisposable
     /// <summary>Runs a program of the app folder under Mono, with the app folder as working folder.</summary>
     public Process Run(string iExe, string iArgs = "")
     {
-        return Start("mono", iExe + " " + iArgs);
+        return Start("mono", Path.Combine(App, iExe) + " " + iArgs);
     }
 
     public Process Start(string iFile, string iArgs)
@@ -112,11 +114,10 @@ class AppFolder : IDisposable
 
     public void Dispose()
     {
-        // TERM, not Kill: timeout passes it on to the server it started.
+        // Every process that runs from this copy, those that the programs started too.
+        Process.Start("pkill", "-TERM -f " + Root).WaitForExit();
         foreach (Process l_Process in m_Processes)
         {
-            if (!l_Process.HasExited)
-                Process.Start("kill", "-TERM " + l_Process.Id).WaitForExit();
             l_Process.WaitForExit(10000);
         }
         Directory.Delete(Root, true);

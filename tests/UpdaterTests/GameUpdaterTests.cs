@@ -1,20 +1,54 @@
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using Newtonsoft.Json;
 using Xunit;
 
 public class GameUpdaterTests
 {
     [Fact]
-    public void Update_WritesTheServerFilesAndRecordsUpdate2()
+    public void Update_WritesTheServerFilesIntoNewFoldersAndRecordsUpdate2()
     {
         using (AppFolder l_App = new AppFolder())
         {
             var l_ServerList = AppFolder.ReadList(Path.Combine(l_App.Server, "update3.dat"));
             l_App.Run("NEW-HEOGame.exe");
             AppFolder.WaitFor(() => AppFolder.ReadList(Path.Combine(l_App.App, "update2.dat")).Count == l_ServerList.Count);
-            foreach (UpdateFileInfo l_File in l_ServerList)
+            foreach (UpdateFileInfo l_File in l_ServerList.Where(f => !f.m_Name.EndsWith(".gz")))
             {
                 Assert.Equal(File.ReadAllBytes(AppFolder.FileOf(l_App.Server, l_File.m_Name)), File.ReadAllBytes(AppFolder.FileOf(l_App.App, l_File.m_Name)));
             }
+        }
+    }
+
+    [Fact]
+    public void Update_WhileTheGameRuns_ShowsGameAlreadyRunningAndEnds()
+    {
+        using (AppFolder l_App = new AppFolder())
+        {
+            l_App.Run("Game.exe");
+            AppFolder.WaitFor(() => File.Exists(Path.Combine(l_App.App, "GameArgs.txt")));
+            Process l_Updater = l_App.Run("NEW-HEOGame.exe");
+            AppFolder.CloseBox(AppFolder.WaitWindow(AppFolder.ErrorCaption));
+            Assert.True(l_Updater.WaitForExit(30000));
+            Assert.False(File.Exists(AppFolder.FileOf(l_App.App, "\\version.txt")));
+        }
+    }
+
+    [Fact]
+    public void Update_RefusesAFileWhoseLengthIsNotTheServers()
+    {
+        using (AppFolder l_App = new AppFolder())
+        {
+            string l_ListPath = Path.Combine(l_App.Server, "update3.dat");
+            List<UpdateFileInfo> l_List = AppFolder.ReadList(l_ListPath);
+            l_List[0].m_Length += 1;
+            File.WriteAllText(l_ListPath, JsonConvert.SerializeObject(l_List));
+            Process l_Updater = l_App.Run("NEW-HEOGame.exe");
+            AppFolder.CloseBox(AppFolder.WaitWindow(AppFolder.ErrorCaption));
+            Assert.True(l_Updater.WaitForExit(30000));
+            Assert.Empty(AppFolder.ReadList(Path.Combine(l_App.App, "update2.dat")));
         }
     }
 }
