@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
 using System.Diagnostics;
 
@@ -48,11 +49,11 @@ static class ProgramMgr
     public static bool IsApplicationAlreadyRunning(string iAppName, bool iCheckAfterRun = false)
     {
         Process[] processes = Process.GetProcessesByName(iAppName);
-        // Mono names the process of another managed exe after the runtime (mono-sgen); its modules
-        // hold the exe.
+        // Mono names the process of another managed exe after the runtime (mono-sgen); its command
+        // line names the exe.
         if (Type.GetType("Mono.Runtime") != null)
         {
-            processes = Array.FindAll(Process.GetProcesses(), p => HasModule(p, iAppName + ".exe"));
+            processes = Array.FindAll(Process.GetProcesses(), p => IsMonoRunning(p.Id, iAppName + ".exe"));
         }
         if (!iCheckAfterRun)
         {
@@ -71,21 +72,19 @@ static class ProgramMgr
         return false;
     }
 
-    private static bool HasModule(Process iProcess, string iModuleName)
+    private static bool IsMonoRunning(int iProcessId, string iExeName)
     {
         try
         {
-            foreach (ProcessModule module in iProcess.Modules)
-            {
-                if (String.Equals(module.ModuleName, iModuleName, StringComparison.OrdinalIgnoreCase))
-                    return true;
-            }
+            string[] args = File.ReadAllText("/proc/" + iProcessId + "/cmdline").Split('\0');
+            return Path.GetFileName(args[0]).StartsWith("mono") &&
+                Array.Exists(args, arg => String.Equals(Path.GetFileName(arg), iExeName, StringComparison.OrdinalIgnoreCase));
         }
         catch (Exception)
         {
-            // A process that ended or that may not be read runs no exe of ours.
+            // A process that has ended, or that may not be read.
+            return false;
         }
-        return false;
     }
 
     public static void RunProcess(string iPath, bool iIsCloseSelf=true)

@@ -18,8 +18,9 @@ using Xunit;
 class AppFolder : IDisposable
 {
     public static readonly string Repo = FindRepo();
-    /// <summary>The error boxes' caption, FTP發生錯誤: xdotool here finds no title by its non-ASCII part.</summary>
-    public const string ErrorCaption = "^FTP";
+    /// <summary>xdotool searches: the error boxes by their caption FTP發生錯誤 (xdotool here finds
+    /// no title by its non-ASCII part), a form by its title ProgramMgr.FTP_Name, a box's OK button.</summary>
+    public const string ErrorBox = "--maxdepth 1 --name ^FTP", MainForm = "--maxdepth 1 --name ^[^!-~]", OkButton = "--name ^OK$";
     public readonly string Root, App, Server;
     public readonly int Port;
     private readonly List<Process> m_Processes = new List<Process>();
@@ -97,19 +98,33 @@ class AppFolder : IDisposable
         }
     }
 
-    /// <summary>Waits for a window of this title (a regular expression) and gives its id.</summary>
-    public static string WaitWindow(string iTitle, int iSeconds = 60)
+    /// <summary>Waits for a visible window that this xdotool search finds and gives its id.</summary>
+    public static string WaitWindow(string iSearch, int iSeconds = 60)
     {
         string l_Id = "";
-        WaitFor(() => (l_Id = Xdotool("search --onlyvisible --name \"" + iTitle + "\"")) != "", iSeconds);
+        WaitFor(() => (l_Id = Xdotool("search --onlyvisible " + iSearch)) != "", iSeconds);
         return l_Id.Split('\n')[0];
     }
 
-    /// <summary>Presses Return in a message box of the programs and waits until it is gone.</summary>
-    public static void CloseBox(string iBox)
+    /// <summary>Presses Return on the OK button of a message box and waits until it is gone.</summary>
+    public static void CloseBox()
     {
-        Xdotool("windowfocus --sync " + iBox + " key Return");
-        WaitFor(() => !Xdotool("search --onlyvisible --name .").Contains(iBox));
+        string l_Ok = WaitWindow(OkButton);
+        Xdotool("windowfocus --sync " + l_Ok + " key Return");
+        WaitFor(() => !Xdotool("search --onlyvisible " + OkButton).Contains(l_Ok));
+    }
+
+    /// <summary>Clicks a point of a window given in its designer's size, for the scale Mono draws it at.</summary>
+    public static void Click(string iWindow, int iDesignWidth, int iX, int iY)
+    {
+        MoveTo(iWindow, iDesignWidth, iX, iY);
+        Xdotool("click 1");
+    }
+
+    public static void MoveTo(string iWindow, int iDesignWidth, int iX, int iY)
+    {
+        int l_Width = int.Parse(Xdotool("getwindowgeometry --shell " + iWindow).Split('\n')[3].Substring(6));
+        Xdotool("mousemove --sync --window " + iWindow + " " + (iX * l_Width / iDesignWidth) + " " + (iY * l_Width / iDesignWidth));
     }
 
     public void Dispose()

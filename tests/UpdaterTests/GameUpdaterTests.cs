@@ -30,7 +30,8 @@ public class GameUpdaterTests
             l_App.Run("Game.exe");
             AppFolder.WaitFor(() => File.Exists(Path.Combine(l_App.App, "GameArgs.txt")));
             Process l_Updater = l_App.Run("NEW-HEOGame.exe");
-            AppFolder.CloseBox(AppFolder.WaitWindow(AppFolder.ErrorCaption));
+            AppFolder.WaitWindow(AppFolder.ErrorBox);
+            AppFolder.CloseBox();
             Assert.True(l_Updater.WaitForExit(30000));
             Assert.False(File.Exists(AppFolder.FileOf(l_App.App, "\\version.txt")));
         }
@@ -46,7 +47,8 @@ public class GameUpdaterTests
             l_List[0].m_Length += 1;
             File.WriteAllText(l_ListPath, JsonConvert.SerializeObject(l_List));
             Process l_Updater = l_App.Run("NEW-HEOGame.exe");
-            AppFolder.CloseBox(AppFolder.WaitWindow(AppFolder.ErrorCaption));
+            AppFolder.WaitWindow(AppFolder.ErrorBox);
+            AppFolder.CloseBox();
             Assert.True(l_Updater.WaitForExit(30000));
             Assert.Empty(AppFolder.ReadList(Path.Combine(l_App.App, "update2.dat")));
         }
