@@ -68,6 +68,8 @@ namespace GameUpdater
             // 
             // Exit_PopUpForm
             // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.Fuchsia;
             this.ClientSize = new System.Drawing.Size(942, 549);
             this.Controls.Add(this.Cancel_Btn);

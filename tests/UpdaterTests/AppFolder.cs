@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -114,17 +115,42 @@ class AppFolder : IDisposable
         WaitFor(() => !Xdotool("search --onlyvisible " + OkButton).Contains(l_Ok));
     }
 
-    /// <summary>Clicks a point of a window given in its designer's size, for the scale Mono draws it at.</summary>
-    public static void Click(string iWindow, int iDesignWidth, int iX, int iY)
+    /// <summary>A point of a window, given in its designer's size, on the screen where Mono draws it scaled.</summary>
+    public static Point OnScreen(string iWindow, int iDesignWidth, Point iAt)
     {
-        MoveTo(iWindow, iDesignWidth, iX, iY);
+        string[] l_Geometry = Xdotool("getwindowgeometry --shell " + iWindow).Split('\n');
+        int l_Width = int.Parse(l_Geometry[3].Substring(6));
+        return new Point(int.Parse(l_Geometry[1].Substring(2)) + iAt.X * l_Width / iDesignWidth, int.Parse(l_Geometry[2].Substring(2)) + iAt.Y * l_Width / iDesignWidth);
+    }
+
+    public static void MoveTo(string iWindow, int iDesignWidth, Point iAt)
+    {
+        Point l_Screen = OnScreen(iWindow, iDesignWidth, iAt);
+        Xdotool("mousemove --sync " + l_Screen.X + " " + l_Screen.Y);
+    }
+
+    public static void Click(string iWindow, int iDesignWidth, Point iAt)
+    {
+        MoveTo(iWindow, iDesignWidth, iAt);
         Xdotool("click 1");
     }
 
-    public static void MoveTo(string iWindow, int iDesignWidth, int iX, int iY)
+    /// <summary>Waits until the screen shows this placeholder image (one flat colour) at that point.</summary>
+    public void WaitImage(string iWindow, int iDesignWidth, Point iAt, string iImage)
     {
-        int l_Width = int.Parse(Xdotool("getwindowgeometry --shell " + iWindow).Split('\n')[3].Substring(6));
-        Xdotool("mousemove --sync --window " + iWindow + " " + (iX * l_Width / iDesignWidth) + " " + (iY * l_Width / iDesignWidth));
+        int l_Colour;
+        using (Bitmap l_Image = new Bitmap(Path.Combine(App, "FTP", iImage)))
+            l_Colour = l_Image.GetPixel(0, 0).ToArgb();
+        WaitFor(() =>
+        {
+            Point l_Screen = OnScreen(iWindow, iDesignWidth, iAt);
+            using (Bitmap l_Pixel = new Bitmap(1, 1))
+            {
+                using (Graphics l_Graphics = Graphics.FromImage(l_Pixel))
+                    l_Graphics.CopyFromScreen(l_Screen, Point.Empty, new Size(1, 1));
+                return l_Pixel.GetPixel(0, 0).ToArgb() == l_Colour;
+            }
+        });
     }
 
     public void Dispose()

@@ -97,4 +97,18 @@ public class DataMgrTests
             Assert.Contains(l_States, s => s.m_FileName == "\\pack.gz" && s.m_Decompress_FileName == "pack_b.txt" && s.m_Decompress_CurCount == 2 && s.m_Decompress_TotalCount == 2);
         }
     }
+
+    [Fact]
+    public void ReadFtpConfigList_GivesTheWebPagesOfTheButtonsAndTheGameExe()
+    {
+        using (AppFolder l_App = new AppFolder(false))
+        {
+            File.WriteAllText(Path.Combine(l_App.App, "FtpConfig.ini"), "Official https://official.example.org/\nAccount https://account.example.org/\nGame Other.exe\nContract c.dat\nend\n");
+            ProgramMgr.AppPath = l_App.App + Path.DirectorySeparatorChar;
+            ProgramMgr.m_DataMgr.ReadFtpConfigList();
+            Assert.Equal("https://official.example.org/", ProgramMgr.OfficialURL);
+            Assert.Equal("https://account.example.org/", ProgramMgr.AccountURL);
+            Assert.Equal("\\Other.exe", DataMgr.GetGameFilePath());
+        }
+    }
 }

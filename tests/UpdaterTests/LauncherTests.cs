@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using Newtonsoft.Json;
 using Xunit;
@@ -27,7 +28,7 @@ public class LauncherTests
         {
             AppFolder.Xdotool("windowfocus --sync " + AppFolder.WaitWindow("--name ^LocalServer$") + " key Down");
         }
-        AppFolder.Click(l_Picker, PickerWidth, 146, 294);
+        AppFolder.Click(l_Picker, PickerWidth, new Point(146, 294));
         return l_Launcher;
     }
 
