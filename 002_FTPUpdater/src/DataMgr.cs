@@ -599,7 +599,7 @@ class DataMgr
             return LoadFileErrorCode.NO_VAILD_CONTENT;
         }
 
-        // The list names use '\\'; as a local path it takes this system's separator.
+        // The list names use backslashes; as a local path the name takes this system's separator.
         string m_LocalPath = Path.TrimStart(new char[] { '\\' }).Replace('\\', System.IO.Path.DirectorySeparatorChar);
         if (Path != "")
         {

@@ -48,13 +48,11 @@ static class ProgramMgr
     /// </summary>
     public static bool IsApplicationAlreadyRunning(string iAppName, bool iCheckAfterRun = false)
     {
-        Process[] processes = Process.GetProcessesByName(iAppName);
         // Mono names the process of another managed exe after the runtime (mono-sgen); its command
         // line names the exe.
-        if (Type.GetType("Mono.Runtime") != null)
-        {
-            processes = Array.FindAll(Process.GetProcesses(), p => IsMonoRunning(p.Id, iAppName + ".exe"));
-        }
+        Process[] processes = (Type.GetType("Mono.Runtime") != null) ?
+            Array.FindAll(Process.GetProcesses(), p => IsMonoRunning(p.Id, iAppName + ".exe")) :
+            Process.GetProcessesByName(iAppName);
         if (!iCheckAfterRun)
         {
             if (processes.Length > 1)

@@ -53,12 +53,12 @@ class AppFolder : IDisposable
     }
 
     /// <summary>Runs a program of the app folder under Mono, with the app folder as working folder.</summary>
-    public Process Run(string iExe, string iArgs = "")
+    public Process Run(string iExe)
     {
-        return Start("mono", Path.Combine(App, iExe) + " " + iArgs);
+        return Start("mono", Path.Combine(App, iExe));
     }
 
-    public Process Start(string iFile, string iArgs)
+    private Process Start(string iFile, string iArgs)
     {
         ProcessStartInfo l_Info = new ProcessStartInfo(iFile, iArgs) { WorkingDirectory = App, UseShellExecute = false };
         l_Info.EnvironmentVariables["MONO_IOMAP"] = "all";
