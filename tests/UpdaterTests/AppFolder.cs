@@ -90,7 +90,7 @@ class AppFolder : IDisposable
 
     public static string Xdotool(string iArgs)
     {
-        ProcessStartInfo l_Info = new ProcessStartInfo("xdotool", iArgs) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+        ProcessStartInfo l_Info = new ProcessStartInfo("xdotool", iArgs) { UseShellExecute = false, RedirectStandardOutput = true };
         using (Process l_Process = Process.Start(l_Info))
         {
             string l_Out = l_Process.StandardOutput.ReadToEnd();
