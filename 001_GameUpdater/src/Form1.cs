@@ -134,6 +134,7 @@ namespace GameUpdater
             // keeps a second start from being clicked while a run is in progress.
             SetAllBtnsStatus(false);
             Enabled = true;
+            UpdateAndRun_btn.BackgroundImage = ProgramMgr.m_ImgMgr.GetImg(ImgNo.UPDATE_BTN_D);
             backgroundWorker1.RunWorkerAsync();
         }
 
@@ -142,7 +143,6 @@ namespace GameUpdater
             // State becomes UPDATING only once the worker thread is running. OnFormClosing refuses
             // to close in this state.
             FTP_State = eFTPState.UPDATING;
-            UpdateAndRun_btn.BackgroundImage = ProgramMgr.m_ImgMgr.GetImg(ImgNo.UPDATE_BTN_D);
 
             if (ProgramMgr.m_DataMgr.Init(IsForceUpdate))
             {
@@ -210,8 +210,16 @@ namespace GameUpdater
         }
         private void BGWWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // This runs after every worker run, including early returns, and always shows a full
-            // bar and re-enables the buttons.
+            // This runs after every worker run, including early returns, and re-enables the
+            // buttons. A run that threw goes back to IDLE, where the update button starts it
+            // again; any other shows a full bar.
+            if (e.Error != null)
+            {
+                FTP_State = eFTPState.IDLE;
+                MessageBox.Show(e.Error.Message);
+                SetAllBtnsStatus(true);
+                return;
+            }
             FTP_State = eFTPState.COMPLETED;
             Message_Label.Text = "";
             FileInfo_Label.Text = "" + MessageMgr.GetMessage(ShowMessage.UPDATE_COMPLETED); 
@@ -390,9 +398,7 @@ namespace GameUpdater
                         FileInfo_Label.Focus(); //03/31 為了不誤觸label灰色反黑現象 
                         break;
                     case eFTPState.COMPLETED:
-                        // The path is built from the process working directory, not the
-                        // executable's folder.
-                        string l_RepairWinDrv = Environment.CurrentDirectory + @"\System\RepairWinDrv.bat";
+                        string l_RepairWinDrv = ProgramMgr.AppPath + @"\System\RepairWinDrv.bat";
                         if (File.Exists(l_RepairWinDrv))
                         {
                             Process.Start(l_RepairWinDrv);

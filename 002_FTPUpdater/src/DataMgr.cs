@@ -301,11 +301,12 @@ class DataMgr
             {
                 case LoadFileErrorCode.OK:
                     {
-                        this.WriteDownloadFileInfoToUpdate2DAT(1);
+                        // A pack is recorded only once it is unpacked, so a pack that failed is fetched again.
                         if (System.IO.Path.GetExtension(s_List_Update[i].m_Name) == ".gz")
                         {
                             DataMgr.DecompressFile(new FileInfo(ProgramMgr.AppPath + s_List_Update[i].m_Name.TrimStart(new char[] { '\\' })), ref m_State, iWorker, ref iProgressBarImg);
                         }
+                        this.WriteDownloadFileInfoToUpdate2DAT(1);
                         break;
                     }
                 case LoadFileErrorCode.NO_FILE:

@@ -25,6 +25,27 @@ public class Form1Tests
     }
 
     [Fact]
+    public void Update_ThatThrows_ShowsTheError_AndTheUpdateButtonRunsItAgain()
+    {
+        using (AppFolder l_App = new AppFolder())
+        {
+            // A folder where the pack unpacks a file: unpacking throws while it is there.
+            string l_PackFile = Path.Combine(l_App.App, "pack_a.txt");
+            Directory.CreateDirectory(l_PackFile);
+            l_App.Run("NEW-HEOGame.exe");
+            string l_Form = AppFolder.WaitWindow(AppFolder.MainForm);
+            AppFolder.CloseBox();
+            AppFolder.MoveTo(l_Form, FormWidth, Corner);
+            l_App.WaitImage(l_Form, FormWidth, UpdateAndRun, "ftp_but_D_05b.bmp");
+
+            Directory.Delete(l_PackFile);
+            AppFolder.Click(l_Form, FormWidth, UpdateAndRun);
+            l_App.WaitImage(l_Form, FormWidth, UpdateAndRun, "ftp_but_D_10b.bmp");
+            Assert.Equal("first file of the pack\n", File.ReadAllText(l_PackFile));
+        }
+    }
+
+    [Fact]
     public void ForceUpdate_AsksFirst_CancelKeepsAll_ConfirmFetchesEveryFileAgain()
     {
         using (AppFolder l_App = new AppFolder())
