@@ -146,6 +146,7 @@ class DataMgr
                 HttpWebResponse response = (HttpWebResponse)we.Response;
                 Console.WriteLine((int)response.StatusCode + " - " + response.StatusCode);
                 Console.WriteLine("Status Description : {0}", ((HttpWebResponse)we.Response).StatusDescription);
+                response.Close();
             }
         }
         catch (Exception e)
@@ -326,6 +327,7 @@ class DataMgr
         FileInfo m_FileCheck = new FileInfo(ProgramMgr.AppPath + DataMgr.Update4_FilePath);
         if (File.Exists(m_FileCheck.FullName))
             File.Delete(m_FileCheck.FullName);
+        s_Update4 = null;
 
 
         System.GC.Collect();
@@ -608,9 +610,9 @@ class DataMgr
             m_PathName = m_PathName.TrimStart(new char[] { '\\' });
             if (m_PathName != "")
             {
-                if (!Directory.Exists(m_PathName))
+                if (!Directory.Exists(System.IO.Path.Combine(ProgramMgr.AppPath, m_PathName)))
                 {
-                    Directory.CreateDirectory(m_PathName);
+                    Directory.CreateDirectory(System.IO.Path.Combine(ProgramMgr.AppPath, m_PathName));
                 }
             }
         }
@@ -649,7 +651,8 @@ class DataMgr
                 }
             }
 
-            using (FileStream fs = new FileStream(m_SavePath, FileMode.Create, FileAccess.Write))
+            // The file is emptied only once the new content has arrived, so a failed request keeps it.
+            using (FileStream fs = new FileStream(m_SavePath, FileMode.OpenOrCreate, FileAccess.Write))
             {
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
@@ -732,6 +735,7 @@ class DataMgr
                             return LoadFileErrorCode.NO_VAILD_CONTENT;
                         }
 
+                        fs.SetLength(0);
                         int nReceiverd = 0;
                         int nReceiverdTotal = 0;
                         int nContinueSize = 0;
@@ -841,7 +845,8 @@ class DataMgr
                 File.Delete(m_SavePath);
             }
 
-            using (FileStream fs = new FileStream(m_SavePath, FileMode.Create, FileAccess.Write))
+            // The file is emptied only once the new content has arrived, so a failed request keeps it.
+            using (FileStream fs = new FileStream(m_SavePath, FileMode.OpenOrCreate, FileAccess.Write))
             {
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
@@ -890,6 +895,7 @@ class DataMgr
                             return LoadFileErrorCode.NO_CONTENT;
                         }
 
+                        fs.SetLength(0);
                         int nReceiverd = 0;
                         int nReceiverdTotal = 0;
                         if(0 < (int)m_Way)
@@ -1235,10 +1241,12 @@ class DataMgr
                     FileInfo info = new FileInfo(ProgramMgr.AppPath + s_UpdateFtp4.m_Name);
                     if (File.Exists(info.FullName) && info.Length == int.Parse(s_UpdateFtp4.m_CurrentSize.ToString()))
                     {
-                        break;
+                        return;
                     }
                 }
             }
+            // A record that matches no file of the list, or whose file is not that long, is stale.
+            s_UpdateFtp4 = null;
         }
     }
 
@@ -1261,10 +1269,12 @@ class DataMgr
                     FileInfo info = new FileInfo(ProgramMgr.AppPath + s_Update4.m_Name);
                     if (File.Exists(info.FullName) && info.Length == int.Parse(s_Update4.m_CurrentSize.ToString()))
                     {
-                        break;
+                        return;
                     }
                 }
             }
+            // A record that matches no file of the list, or whose file is not that long, is stale.
+            s_Update4 = null;
         }
     }
 

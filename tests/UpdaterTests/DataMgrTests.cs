@@ -13,7 +13,7 @@ using Xunit;
 /// </summary>
 public class DataMgrTests
 {
-    private static List<CurrentState> Update(AppFolder iApp)
+    private static List<CurrentState> Update(AppFolder iApp, bool iForceUpdate = false)
     {
         ProgramMgr.AppPath = iApp.App + Path.DirectorySeparatorChar;
         Environment.CurrentDirectory = iApp.App;
@@ -24,8 +24,8 @@ public class DataMgrTests
         Task l_Update = Task.Run(() =>
         {
             PictureBox l_Bar = new PictureBox();
-            Assert.True(ProgramMgr.m_DataMgr.Init());
-            ProgramMgr.m_DataMgr.DoUpdateAll(l_Worker, ref l_Bar, true);
+            Assert.True(ProgramMgr.m_DataMgr.Init(iForceUpdate));
+            ProgramMgr.m_DataMgr.DoUpdateAll(l_Worker, ref l_Bar, !iForceUpdate);
         });
         Assert.True(l_Update.Wait(60000), "the update did not end");
         return l_States;
@@ -64,7 +64,7 @@ public class DataMgrTests
     }
 
     [Fact]
-    public void Update_ContinuesOnlyTheFileThatUpdate4Names()
+    public void Update_ContinuesOnlyTheFileThatUpdate4Names_WhileTheRecordHolds()
     {
         using (AppFolder l_App = new AppFolder())
         {
@@ -81,6 +81,19 @@ public class DataMgrTests
             Assert.Equal(l_VersionText, File.ReadAllText(AppFolder.FileOf(l_App.App, l_Version.m_Name)));
             Assert.Equal(File.ReadAllText(AppFolder.FileOf(l_App.Server, "\\data\\new\\notes.txt")), File.ReadAllText(l_Notes));
             Assert.False(File.Exists(Path.Combine(l_App.App, "update4.dat")));
+
+            // A force update later in the same run fetches the whole file.
+            string l_Local = AppFolder.FileOf(l_App.App, l_Version.m_Name);
+            File.WriteAllText(l_Local, "XXXXX" + l_VersionText.Substring(5));
+            Update(l_App, true);
+            Assert.Equal(l_VersionText, File.ReadAllText(l_Local));
+
+            // A record of another version of the file is stale.
+            File.WriteAllText(l_Local, "XXXXX");
+            File.WriteAllText(Path.Combine(l_App.App, "update4.dat"), JsonConvert.SerializeObject(new ContinueFileInfo(l_Version.m_Name, "old md5", l_Version.m_Length, 5)));
+            File.Delete(Path.Combine(l_App.App, "update2.dat"));
+            Update(l_App);
+            Assert.Equal(l_VersionText, File.ReadAllText(l_Local));
         }
     }
 
