@@ -31,7 +31,7 @@ public class FileMgr
         {
             // Missing parent folders are created before writing.
             string directory = Path.GetDirectoryName(iPath);
-            if (!Directory.Exists(directory))
+            if (!string.IsNullOrEmpty(directory) && !Directory.Exists(directory))
             {
                 Directory.CreateDirectory(directory);
             }

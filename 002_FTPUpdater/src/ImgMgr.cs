@@ -111,7 +111,10 @@ class ImgMgr
     public int GetProgressBarWidth()
     {
         // Works only where PROGRESS_BAR_B is registered, which is the game updater process.
-        // Returns 0 when the file is missing, after the error box.
-        return (GetImg(ImgNo.PROGRESS_BAR_B) != null) ? (GetImg(ImgNo.PROGRESS_BAR_B).Width) : 0;
+        // Returns 0 when the file is missing, after the error box. The image is only measured.
+        using (Image _tmpImg = GetImg(ImgNo.PROGRESS_BAR_B))
+        {
+            return (_tmpImg != null) ? (_tmpImg.Width) : 0;
+        }
     }
 }

@@ -216,8 +216,15 @@ namespace FTPUpdater
 
         private void BGWWorkerFTP_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // This runs on the UI thread after DoWork. COMPLETED is set first so that the
-            // animation path can launch the updater when the bar passes full.
+            // This runs on the UI thread after DoWork. A worker that threw shows its error and
+            // ends the launcher, as a failed download does. Otherwise COMPLETED is set first so
+            // that the animation path can launch the updater when the bar passes full.
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                ProgramMgr.Close();
+                return;
+            }
             m_FTP_State = eFTPState.COMPLETED;
             if (!m_IsTimerLoadAnime)
             {
