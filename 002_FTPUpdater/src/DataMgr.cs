@@ -610,9 +610,10 @@ class DataMgr
             m_PathName = m_PathName.TrimStart(new char[] { '\\' });
             if (m_PathName != "")
             {
-                if (!Directory.Exists(System.IO.Path.Combine(ProgramMgr.AppPath, m_PathName)))
+                m_PathName = System.IO.Path.Combine(ProgramMgr.AppPath, m_PathName);
+                if (!Directory.Exists(m_PathName))
                 {
-                    Directory.CreateDirectory(System.IO.Path.Combine(ProgramMgr.AppPath, m_PathName));
+                    Directory.CreateDirectory(m_PathName);
                 }
             }
         }
