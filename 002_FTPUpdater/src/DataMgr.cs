@@ -145,7 +145,7 @@ class DataMgr
                 Console.Write("The server returned protocol error ");
                 HttpWebResponse response = (HttpWebResponse)we.Response;
                 Console.WriteLine((int)response.StatusCode + " - " + response.StatusCode);
-                Console.WriteLine("Status Description : {0}", ((HttpWebResponse)we.Response).StatusDescription);
+                Console.WriteLine("Status Description : {0}", response.StatusDescription);
                 response.Close();
             }
         }
@@ -288,7 +288,7 @@ class DataMgr
         for (int i = 0; i < s_List_Update.Count; ++i)
         {
             m_State.m_FileName = s_List_Update[i].m_Name;
-            m_State.m_CurPercent = (Int32)(((float)i / (float)s_List_Update.Count) * 100.0f);
+            m_State.m_CurPercent = (Int32)(((float)i / s_List_Update.Count) * 100.0f);
 
             m_State.m_Decompress_TotalCount = 0;
             m_State.m_Decompress_CurCount = 0;
@@ -752,12 +752,12 @@ class DataMgr
 
                             if (iContinueDataInfo.m_Name == Path)
                             {
-                                nContinueSize = int.Parse(iContinueDataInfo.m_CurrentSize.ToString());
+                                nContinueSize = (int)iContinueDataInfo.m_CurrentSize;
                                 if (nContinueSize < (int)m_Way)
                                 {
-                                    fs.Seek((long)nContinueSize, System.IO.SeekOrigin.Begin);
+                                    fs.Seek(nContinueSize, System.IO.SeekOrigin.Begin);
                                     nReceiverdTotal = nContinueSize;
-                                    m_StreamTemp.Seek((long)nContinueSize, System.IO.SeekOrigin.Begin);
+                                    m_StreamTemp.Seek(nContinueSize, System.IO.SeekOrigin.Begin);
                                 }
                             }
                         }
@@ -777,7 +777,7 @@ class DataMgr
                                     iState.m_State = ShowMessage.WRITING_FILE;
 
                                 iState.m_CurSize = (ulong)nReceiverdTotal;
-                                iState.m_Totalsize = (ulong)m_Way;
+                                iState.m_Totalsize = m_Way;
 
                                 float m_Cur = (float)iState.m_CurSize;
                                 float m_Total = (float)iState.m_Totalsize;
@@ -803,8 +803,6 @@ class DataMgr
                 fs.Close();
             }
 
-            FileInfo m_FileCheck = new FileInfo(m_SavePath);
-
             this.UpdateDownloadFileInfoToUpdate2DAT(iDataInfo, iKind);
 
             return LoadFileErrorCode.OK;
@@ -821,12 +819,9 @@ class DataMgr
         string iName,
         bool iDeleteBeforeCreate = false)
     {
-        string Path = iPath;
-        string iDir = iName;
-
-        if (String.Compare(Path, iDir) != 0)
+        if (String.Compare(iPath, iName) != 0)
         {
-            string m_PathName = System.IO.Path.GetDirectoryName(Path);
+            string m_PathName = System.IO.Path.GetDirectoryName(iPath);
             if (m_PathName != "")
             {
                 if (!Directory.Exists(m_PathName))
@@ -836,7 +831,7 @@ class DataMgr
             }
         }
 
-        string m_SavePath = System.IO.Path.Combine(ProgramMgr.AppPath, Path);
+        string m_SavePath = System.IO.Path.Combine(ProgramMgr.AppPath, iPath);
 
         try
         {
@@ -1046,7 +1041,7 @@ class DataMgr
             using (StreamReader reader = new StreamReader(fs, Encoding.GetEncoding("UTF-8")))
             {
                 string m_ReadStr;
-                m_ReadStr = m_ReadStr = reader.ReadToEnd();
+                m_ReadStr = reader.ReadToEnd();
                 if (m_ReadStr == null)
                 {
                     return LoadFileErrorCode.NO_CONTENT;
@@ -1111,7 +1106,7 @@ class DataMgr
             using (StreamReader reader = new StreamReader(fs, Encoding.GetEncoding("UTF-8")))
             {
                 string m_ReadStr;
-                m_ReadStr = m_ReadStr = reader.ReadToEnd();
+                m_ReadStr = reader.ReadToEnd();
                 if (m_ReadStr == null)
                 {
                     return LoadFileErrorCode.NO_CONTENT;
@@ -1183,7 +1178,7 @@ class DataMgr
             using (StreamReader reader = new StreamReader(fs, Encoding.GetEncoding("UTF-8")))
             {
                 string m_ReadStr;
-                m_ReadStr = m_ReadStr = reader.ReadLine();
+                m_ReadStr = reader.ReadLine();
                 if (m_ReadStr == null)
                 {
                     return LoadFileErrorCode.NO_CONTENT;
@@ -1237,10 +1232,10 @@ class DataMgr
             {
                 if (String.Equals(s_List_UpdateFtp[i].m_Name, s_UpdateFtp4.m_Name) &&
                     String.Equals(s_List_UpdateFtp[i].m_MD5, s_UpdateFtp4.m_MD5) &&
-                    Object.Equals(s_List_UpdateFtp[i].m_Length, s_UpdateFtp4.m_Length))
+                    s_List_UpdateFtp[i].m_Length == s_UpdateFtp4.m_Length)
                 {
                     FileInfo info = new FileInfo(ProgramMgr.AppPath + s_UpdateFtp4.m_Name);
-                    if (File.Exists(info.FullName) && info.Length == int.Parse(s_UpdateFtp4.m_CurrentSize.ToString()))
+                    if (File.Exists(info.FullName) && info.Length == s_UpdateFtp4.m_CurrentSize)
                     {
                         return;
                     }
@@ -1265,10 +1260,10 @@ class DataMgr
             {
                 if (String.Equals(s_List_Update[i].m_Name, s_Update4.m_Name) &&
                     String.Equals(s_List_Update[i].m_MD5, s_Update4.m_MD5) &&
-                    Object.Equals(s_List_Update[i].m_Length, s_Update4.m_Length))
+                    s_List_Update[i].m_Length == s_Update4.m_Length)
                 {
                     FileInfo info = new FileInfo(ProgramMgr.AppPath + s_Update4.m_Name);
-                    if (File.Exists(info.FullName) && info.Length == int.Parse(s_Update4.m_CurrentSize.ToString()))
+                    if (File.Exists(info.FullName) && info.Length == s_Update4.m_CurrentSize)
                     {
                         return;
                     }
@@ -1313,7 +1308,7 @@ class DataMgr
                     m_CurList[i].m_MD5 = iDataInfo.m_MD5;
                 }
 
-                if (!String.Equals(m_CurList[i].m_Length.ToString(), iDataInfo.m_Length.ToString()))
+                if (m_CurList[i].m_Length != iDataInfo.m_Length)
                 {
                     m_CurList[i].m_Length = iDataInfo.m_Length;
                 }
@@ -1421,9 +1416,7 @@ class DataMgr
 
                         iState.m_Decompress_CurCount = i;
                         iState.m_Decompress_FileName = sFileName;
-                        float m_Value_1 = (float)(iState.m_Decompress_CurCount);
-                        float m_Value_2 = (float)(tFileSeek.m[0].first);
-                        iState.m_CurPercent = (int)((m_Value_1 / m_Value_2) * 100.0f);
+                        iState.m_CurPercent = (int)(((float)iState.m_Decompress_CurCount / tFileSeek.m[0].first) * 100.0f);
 
                         DataMgr.BgWorkerReportProgress(iWorker, iState.m_CurPercent, iState, 1);
                     }
@@ -1510,7 +1503,7 @@ class DataMgr
     {
         iSd.idx = iBr.ReadUInt32();
 
-        int Count = (int)iBr.ReadUInt16();
+        int Count = iBr.ReadUInt16();
         byte[] sBuffer = iBr.ReadBytes(Count);
         iSd.str = System.Text.Encoding.Unicode.GetString(sBuffer);
         iSd.str = Regex.Replace(iSd.str, "(?<!\r)\n", "\r\n");
