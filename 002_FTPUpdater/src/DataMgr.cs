@@ -280,7 +280,7 @@ class DataMgr
     {
         CurrentState m_State = new CurrentState();
 
-        DataMgr.BgWorkerReportProgress(iWorker, 0, m_State, 100);
+        DataMgr.BgWorkerReportProgress(iWorker, 0, m_State, THREADSLEEPTIME);
 
         if (iIsContinue)
             this.CheckUpdate4DAT();
@@ -294,7 +294,7 @@ class DataMgr
             m_State.m_Decompress_CurCount = 0;
             m_State.m_Decompress_FileName = "";
 
-            DataMgr.BgWorkerReportProgress(iWorker, m_State.m_CurPercent, m_State, 100);
+            DataMgr.BgWorkerReportProgress(iWorker, m_State.m_CurPercent, m_State, THREADSLEEPTIME);
 
             //파일 다운로드
             LoadFileErrorCode errorCode = this.FileDownload(1, s_List_Update[i], s_Update4, ref m_State, iWorker, false);
@@ -321,7 +321,7 @@ class DataMgr
             }
         }
 
-        DataMgr.BgWorkerReportProgress(iWorker, 100, m_State, 100);
+        DataMgr.BgWorkerReportProgress(iWorker, 100, m_State, THREADSLEEPTIME);
 
         //일단 신규 다운로드가 끝나면 ContinueData를 삭제한다.
         FileInfo m_FileCheck = new FileInfo(ProgramMgr.AppPath + DataMgr.Update4_FilePath);
@@ -713,7 +713,7 @@ class DataMgr
 
                             if (iWorker != null)
                             {
-                                DataMgr.BgWorkerReportProgress(iWorker, iState.m_CurPercent, iState, 1);
+                                DataMgr.BgWorkerReportProgress(iWorker, iState.m_CurPercent, iState, THREADSLEEPTIME_DOWNLOAD);
                             }
 
                         } while (read > 0);
@@ -785,7 +785,7 @@ class DataMgr
 
                                 if (iWorker != null)
                                 {
-                                    DataMgr.BgWorkerReportProgress(iWorker, iState.m_CurPercent, iState, 1);
+                                    DataMgr.BgWorkerReportProgress(iWorker, iState.m_CurPercent, iState, THREADSLEEPTIME_DOWNLOAD);
                                 }
                             } while (nReceiverd > 0);
                         }
@@ -1187,7 +1187,7 @@ class DataMgr
                 Int32 m_ReadTryCnt = 0;
                 while (m_ReadStr != iEndStr)
                 {
-                    if (m_ReadTryCnt >= 3)
+                    if (m_ReadTryCnt >= TRYREADFILELINETIME)
                         break;
 
                     //데이터 타입이 다르면
