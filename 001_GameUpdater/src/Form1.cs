@@ -149,7 +149,7 @@ namespace GameUpdater
                 // An early return here still raises RunWorkerCompleted, so the form ends up in
                 // COMPLETED even though nothing was updated. The same happens when Init returns
                 // false.
-                if (ProgramMgr.m_DataMgr.s_IsUpdate() && CheckIsGameRunning())
+                if (ProgramMgr.m_DataMgr.IsUpdate() && CheckIsGameRunning())
                 {
                     return;
                 }

@@ -46,7 +46,7 @@ class DataMgr
     private static List<UpdateFileInfo> s_List_Update2 = new List<UpdateFileInfo>();
     private static List<UpdateFileInfo> s_List_Update = new List<UpdateFileInfo>();
 
-    public bool s_IsUpdate()
+    public bool IsUpdate()
     {
         return DataMgr.s_List_Update.Count > 0;
     }
@@ -683,14 +683,14 @@ class DataMgr
                 using (Stream stream = m_Response.GetResponseStream())
                 {
                     // 사이즈 확인
-                    ulong m_Way = Convert.ToUInt64(m_Response.ContentLength);
+                    ulong m_ContentLength = Convert.ToUInt64(m_Response.ContentLength);
 
-                    using (MemoryStream m_StreamTemp = new MemoryStream(Convert.ToInt32(m_Way)))
+                    using (MemoryStream m_StreamTemp = new MemoryStream(Convert.ToInt32(m_ContentLength)))
                     {
                         int read = 0;
 
                         iState.m_CurSize = (ulong)read;
-                        iState.m_Totalsize = m_Way;
+                        iState.m_Totalsize = m_ContentLength;
 
                         do
                         {
@@ -720,13 +720,13 @@ class DataMgr
 
                         m_StreamTemp.Seek(0, System.IO.SeekOrigin.Begin);
 
-                        if (m_Way == 0)
+                        if (m_ContentLength == 0)
                         {
                             fs.Close();
                             m_Response.Close();
                             return LoadFileErrorCode.NO_CONTENT;
                         }
-                        if (m_Way.ToString() != m_Size &&
+                        if (m_ContentLength.ToString() != m_Size &&
                             iDataInfo.m_Name != "\\ISP0.DAT" &&
                             iDataInfo.m_Name != "\\HyData\\server.ini" &&
                             iDataInfo.m_Name != "\\HyData\\myfiles.txt")
@@ -753,7 +753,7 @@ class DataMgr
                             if (iContinueDataInfo.m_Name == Path)
                             {
                                 nContinueSize = (int)iContinueDataInfo.m_CurrentSize;
-                                if (nContinueSize < (int)m_Way)
+                                if (nContinueSize < (int)m_ContentLength)
                                 {
                                     fs.Seek(nContinueSize, System.IO.SeekOrigin.Begin);
                                     nReceiverdTotal = nContinueSize;
@@ -762,7 +762,7 @@ class DataMgr
                             }
                         }
 
-                        if (nContinueSize < (int)m_Way)
+                        if (nContinueSize < (int)m_ContentLength)
                         {
                             do
                             {
@@ -777,7 +777,7 @@ class DataMgr
                                     iState.m_State = ShowMessage.WRITING_FILE;
 
                                 iState.m_CurSize = (ulong)nReceiverdTotal;
-                                iState.m_Totalsize = m_Way;
+                                iState.m_Totalsize = m_ContentLength;
 
                                 float m_Cur = (float)iState.m_CurSize;
                                 float m_Total = (float)iState.m_Totalsize;
@@ -791,8 +791,8 @@ class DataMgr
                         }
                         else
                         {
-                            iState.m_CurSize = m_Way;
-                            iState.m_Totalsize = m_Way;
+                            iState.m_CurSize = m_ContentLength;
+                            iState.m_Totalsize = m_ContentLength;
                         }
                         m_StreamTemp.Close();
                     }
@@ -870,9 +870,9 @@ class DataMgr
                 using (Stream stream = m_Response.GetResponseStream())
                 {
                     // 사이즈 확인
-                    ulong m_Way = Convert.ToUInt64(m_Response.ContentLength);
+                    ulong m_ContentLength = Convert.ToUInt64(m_Response.ContentLength);
                   
-                    using (MemoryStream m_StreamTemp = new MemoryStream(Convert.ToInt32(m_Way)))
+                    using (MemoryStream m_StreamTemp = new MemoryStream(Convert.ToInt32(m_ContentLength)))
                     {
                         int read = 0;
                         do
@@ -884,7 +884,7 @@ class DataMgr
                             }
                         } while (read > 0);
                         m_StreamTemp.Seek(0, System.IO.SeekOrigin.Begin);
-                        if (m_Way == 0)
+                        if (m_ContentLength == 0)
                         {
                             fs.Close();
                             m_Response.Close();
@@ -894,7 +894,7 @@ class DataMgr
                         fs.SetLength(0);
                         int nReceiverd = 0;
                         int nReceiverdTotal = 0;
-                        if(0 < (int)m_Way)
+                        if(0 < (int)m_ContentLength)
                         {
                             do
                             {

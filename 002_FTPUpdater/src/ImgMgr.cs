@@ -73,11 +73,11 @@ class ImgMgr
     ///////////////////////////////////////////////////////////////////////////////////////////////////////
     // Public Functions
     ///////////////////////////////////////////////////////////////////////////////////////////////////////
-    public Image GetImg(ImgNo _iImgNo)
+    public Image GetImg(ImgNo iImgNo)
     {
         // The indexer throws KeyNotFoundException for an ImgNo not registered in this process, for
         // example PROGRESS_BAR_B inside the launcher.
-        string _tmpRelativePath = m_ImgPathDic[_iImgNo];
+        string _tmpRelativePath = m_ImgPathDic[iImgNo];
         Image _tmpImg = null;
         // A missing file shows an error box and returns null, so callers end up assigning a null
         // image.
