@@ -222,7 +222,7 @@ namespace GameUpdater
             }
             FTP_State = eFTPState.COMPLETED;
             Message_Label.Text = "";
-            FileInfo_Label.Text = "" + MessageMgr.GetMessage(ShowMessage.UPDATE_COMPLETED); 
+            FileInfo_Label.Text = MessageMgr.GetMessage(ShowMessage.UPDATE_COMPLETED); 
             UpdateAndRun_btn.BackgroundImage = ProgramMgr.m_ImgMgr.GetImg(ImgNo.RUN_BTN_D);
 
             if ( ProgressBar.Value != 100 )
@@ -322,9 +322,8 @@ namespace GameUpdater
                 {
                     // The popup is created once and reused, placed over this window. The main form
                     // stays disabled while it is shown.
-                    Exit_PopUpForm obj = new Exit_PopUpForm();
-                    obj.Location = this.Location;
-                    m_ExitMsgForm = obj;
+                    m_ExitMsgForm = new Exit_PopUpForm();
+                    m_ExitMsgForm.Location = this.Location;
                 }
                 FileInfo_Label.Focus(); //03/31 為了不誤觸label灰色反黑現象 
                 Enabled = false;
@@ -377,9 +376,8 @@ namespace GameUpdater
                     case eFTPState.COMPLETED:
                         if( m_ForceUpdateForm == null )
                         {
-                            ForceUpdate_PopUpForm obj = new ForceUpdate_PopUpForm();
-                            obj.Location = this.Location;
-                            m_ForceUpdateForm = obj;
+                            m_ForceUpdateForm = new ForceUpdate_PopUpForm();
+                            m_ForceUpdateForm.Location = this.Location;
                         }
                         FileInfo_Label.Focus(); //03/31 為了不誤觸label灰色反黑現象 
                         Enabled = false;

@@ -9,7 +9,7 @@ namespace GameUpdater
         static void Main()
         {
             // As in the launcher: every path is built as AppPath plus a relative path.
-            ProgramMgr.AppPath = AppDomain.CurrentDomain.BaseDirectory.ToString();
+            ProgramMgr.AppPath = AppDomain.CurrentDomain.BaseDirectory;
             ProgramMgr.m_DataMgr.ReadFtpConfigList();
             Application.Run(new Form1());
         }

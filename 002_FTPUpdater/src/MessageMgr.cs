@@ -54,14 +54,13 @@ class MessageMgr
     ///////////////////////////////////////////////////////////////////////////////////////////////////////
     public static void ShowMessage(ErrorCode iErrorCode, string iAddStr = null)
     {
-        MessageBoxButtons messageBoxButtons = MessageBoxButtons.OK;
         // No owner window is passed, and DefaultDesktopOnly shows the box on the active desktop,
         // so it can appear before any form exists or after forms are hidden. A null iAddStr
         // concatenates as nothing.
         MessageBox.Show(
             (m_errorMessage[(int)iErrorCode] + iAddStr),
             m_Caption,
-            messageBoxButtons,
+            MessageBoxButtons.OK,
             MessageBoxIcon.None,
             MessageBoxDefaultButton.Button1,
             MessageBoxOptions.DefaultDesktopOnly);
@@ -79,11 +78,10 @@ class MessageMgr
 
     public static void ShowWebNavigateErrMsg(WebNavigateErrCode iErrorCode)
     {
-        MessageBoxButtons messageBoxButtons = MessageBoxButtons.OK;
         MessageBox.Show(
             (m_WebNavigateErrMessage[(int)iErrorCode] + m_WebNavigateErrMessage[0]),
             m_WebCaption,
-            messageBoxButtons,
+            MessageBoxButtons.OK,
             MessageBoxIcon.None,
             MessageBoxDefaultButton.Button1,
             MessageBoxOptions.DefaultDesktopOnly);

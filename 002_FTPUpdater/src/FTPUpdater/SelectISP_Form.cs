@@ -70,7 +70,7 @@ namespace FTPUpdater
         ///////////////////////////////////////////////////////////////////////////////////////////////////////
         private void Btn_MouseClick(object sender, System.EventArgs e)
         {
-            if ((Button)sender == OK_btn)
+            if (sender == OK_btn)
             {
                 if (ISPList != null)
                 {
@@ -91,7 +91,7 @@ namespace FTPUpdater
 
         private void Btn_MouseEnter(object sender, System.EventArgs e)
         {
-            if ((Button)sender == OK_btn)
+            if (sender == OK_btn)
             {
                 OK_btn.BackgroundImage = ProgramMgr.m_ImgMgr.GetImg(ImgNo.OK_BTN_H);
                 this.Listbox.Focus();
@@ -100,7 +100,7 @@ namespace FTPUpdater
 
         private void Btn_MouseLeave(object sender, System.EventArgs e)
         {
-            if ((Button)sender == OK_btn)
+            if (sender == OK_btn)
             {
                 OK_btn.BackgroundImage = ProgramMgr.m_ImgMgr.GetImg(ImgNo.OK_BTN_D);
                 this.Listbox.Focus();

@@ -15,7 +15,7 @@ namespace WLUpdate
         {
             // This must come first, because every image, icon and updater path is built as AppPath
             // plus a relative path.
-            ProgramMgr.AppPath = AppDomain.CurrentDomain.BaseDirectory.ToString();
+            ProgramMgr.AppPath = AppDomain.CurrentDomain.BaseDirectory;
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             FTPUpdater.LoadResoureDll.RegistDLL("*.dll");
